@@ -69,13 +69,13 @@ namespace AsyncWebPart
                 case "getcontent":
                     using (var stringWriter = new StringWriter())
                     {
-                        using (var client = new HtmlTextWriter(stringWriter))
+                        using (var htmlWriter = new HtmlTextWriter(stringWriter))
                         {
                             // Runs before RunProcesses so child controls exist before subclasses
                             // add to them.
                             EnsureChildControls();
                             RunProcesses();
-                            RenderAsync(client);
+                            RenderAsync(htmlWriter);
                             // Read inside the inner using, after RenderAsync has written all its
                             // markup.
                             _asyncContent = stringWriter.ToString();
